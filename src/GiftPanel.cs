@@ -135,7 +135,7 @@ public class GiftPanel : MonoBehaviour
         PlayerPrefs.SetString("lastGiftTime", DateTime.Now.ToBinary().ToString());
     }
 
-    private bool CanOpenGift()
+    public static bool CanOpenGift()
     {
         // No saved time means the first claim is always allowed.
         if (!PlayerPrefs.HasKey("lastGiftTime"))

@@ -112,16 +112,20 @@ public class ShopPanel : MonoBehaviour
         Strings.SetText(removeAdsTextField, Strings.cur["shop_purchased"]);
         AdsRemovedEvent?.Invoke();
         shopOpenedShowAd = false;
+        ReportPurchaseToAdjust(PurchaseType.RemoveAds);
     }
 
     public void PurchaseCoins(int coins)
     {
         GameManager.instance.coins += coins;
         shopOpenedShowAd = false;
+        if (System.Enum.TryParse("Coins" + coins, out PurchaseType purchaseType))
+            ReportPurchaseToAdjust(purchaseType);
     }
 
     public void ReportPurchaseToAdjust(PurchaseType purchaseType)
     {
+        Attribution.TrackPurchase(adjustPurchaseIds[purchaseType]);
     }
 
     public void OpenFacebook() 

@@ -38,6 +38,14 @@ public class VIPPanel : MonoBehaviour
     }
 
     public static void SetSubscriptionData() {
+        var expiry = Billing.GetSubscriptionExpiry(instance.productId);
+        if (expiry != null) {
+            SaveExpireTime(expiry.Value);
+            IsVIP = expiry.Value > DateTime.Now;
+            if (IsVIP) {
+                ShopPanel.AdsRemovedEvent?.Invoke();
+            }
+        }
     }
 
     private void Awake() {

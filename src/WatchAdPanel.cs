@@ -66,6 +66,13 @@ public class WatchAdPanel : MonoBehaviour
     }
 
     public void Open(Source source) {
+        this.source = source;
+        isOpened = true;
+        popTween?.Kill();
+        popTween = popUp.DOAnchorPosY(0, .3f).SetEase(Ease.OutBack, 1.05f);
+        bg.SetActive(true);
+
+        AudioManager.instance.PlaySound(AudioManager.SoundType.swish);
     }
 
     

@@ -70,6 +70,7 @@ namespace UnityEngine
             root.name = src.name + "(Clone)";
             foreach (var (from, to) in pairs)
                 CopySerialized(from, to, from.GetType(), map);
+            root.isPrefab = false;
             root.transform.SetParent(parent, false);
             place(root.transform);
             root.Wake();
@@ -78,7 +79,8 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
-            var go = new GameObject(src.name, false) { tag = src.tag };
+            // Dormant (like a prefab) until its fields are copied.
+            var go = new GameObject(src.name, true) { tag = src.tag };
             go.activeSelfField = src.activeSelfField;
             map[src] = go;
             foreach (var c in src.components)
@@ -89,7 +91,11 @@ namespace UnityEngine
                 pairs.Add((c, copy));
             }
             foreach (var child in src.transform.children)
-                CloneTree(child.gameObject, map, pairs).transform.SetParent(go.transform, false);
+            {
+                var c = CloneTree(child.gameObject, map, pairs);
+                c.isPrefab = false;
+                c.transform.SetParent(go.transform, false);
+            }
             return go;
         }
 
