@@ -39,7 +39,7 @@ namespace UnityEngine
         }
 
         /// <summary>Counterclockwise positive angle in degrees from one direction to the other.</summary>
-        public static float SignedAngle(Vector2 from, Vector2 to) => Angle(from, to) * Math.Sign(from.x * to.y - from.y * to.x);
+        public static float SignedAngle(Vector2 from, Vector2 to) => from.x * to.y - from.y * to.x < 0 ? -Angle(from, to) : Angle(from, to);
     }
 
     [Serializable]
