@@ -17,7 +17,7 @@ public class Player
     public static Player Start()
     {
         Engine.Reset();
-        Scene.Build();
+        Scene.Load();
         Engine.Step();
         return new Player();
     }

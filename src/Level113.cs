@@ -70,9 +70,11 @@ public class Level113 : MonoBehaviour
             }
         });
 
-        // Any trigger contact with the plate counts as the catch and ends the level as a win.
+        // Any trigger contact with the plate counts as the catch and ends the level as a win; the
+        // caught apple stops there, so its fall never reaches the hand and fails.
         plate.OnTriggerEnter2d.AddListener(coll =>
         {
+            apple3.DOKill();
             btn.enabled = false;
             plate.GetComponent<DraggableItem>().enabled = false;
             this.WaitAndDo(0.5f, () =>

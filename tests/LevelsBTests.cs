@@ -17,7 +17,7 @@ public class LevelsBTests
     static void AssertWon(Player p)
     {
         Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors));
     }
 
     const string Hold104AndShake = "down b; shake; up; wait 2.6";
@@ -49,9 +49,9 @@ public class LevelsBTests
     public void Level106_HatCatchesHairOnlyUpsideDown()
     {
         var p = Play(106, "down hair; move 290 510 0.5; up");
-        Assert.False(p.Find("hatWithHair").activeSelf);
+        Assert.Null(GameObject.Find("hatWithHair"));
         Run(p, "down 370 510; move 290 590 0.25; move 210 510 0.25; up");
-        Assert.True(p.Find("hatWithHair").activeSelf);
+        Assert.NotNull(GameObject.Find("hatWithHair"));
     }
 
     static string Place107(params int[] order)
@@ -132,14 +132,22 @@ public class LevelsBTests
         Assert.Equal(at, p.Find("wrong").transform.position);
         Run(p, "wait 1.1");
         Assert.False(Shown("wrong"));
-        foreach (var item in new[] { "sheep1", "marul1", "wolf1" }) p.Find(item);
+        foreach (var item in new[] { "sheep1", "marul1", "wolf1" }) Assert.True(p.Find(item).activeInHierarchy);
         Assert.Equal(p.Find("boatPosRight").transform.position, p.Find("boat").transform.position);
     }
 
-    const string Catch113 = "tap btn; wait 1; tap btn; wait 1; down plate; move 840 960; up; tap btn; wait 2.6";
+    const string Catch113 = "tap btn; wait 1; tap btn; wait 1; down plate; move 840 960; up; tap btn; wait 1.6";
+
+    // The caught apple must not go on to fail the level.
+    static void AssertCaught(Player p)
+    {
+        Assert.True(Shown("correct"));
+        Assert.False(Shown("wrong"));
+        AssertWon(Run(p, "wait 1"));
+    }
 
     [Fact]
-    public void Level113_PlateUnderTheThirdAppleWins() => AssertWon(Play(113, Catch113));
+    public void Level113_PlateUnderTheThirdAppleWins() => AssertCaught(Play(113, Catch113));
 
     [Fact]
     public void Level113_MissingTheAppleShowsWrongAndResets()
@@ -151,6 +159,6 @@ public class LevelsBTests
         Assert.True(Shown("wrong"));
         Run(p, "wait 1");
         Assert.Equal(new Vector3(840, 1560), p.Find("apple3").transform.position);
-        AssertWon(Run(p, Catch113));
+        AssertCaught(Run(p, Catch113));
     }
 }
