@@ -21,7 +21,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
     }
 
@@ -38,7 +37,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         /// <summary>The pointer doubles as the first touch while it is held.</summary>
         public static int touchCount => held ? 1 : 0;
-        public static Touch GetTouch(int index) => new Touch { fingerId = index, position = mousePosition };
+        public static Touch GetTouch(int index) => new Touch { position = mousePosition };
 
         /// <summary>Stand-in only: press or release the pointer for the next frame.</summary>
         public static void SetMouseButton(bool pressed)
