@@ -162,13 +162,14 @@ public static class Scene
     }
 
     /// <summary>A buy button: the click asks the billing stand-in; only a paid purchase calls target.method(argument).</summary>
-    private static void BuyButton(string name, Transform parent, float x, float y, string productId, UnityEngine.Object target, string method, object argument = null)
+    private static Button BuyButton(string name, Transform parent, float x, float y, string productId, UnityEngine.Object target, string method, object argument = null)
     {
         var b = Build.Btn(name, parent, x, y, 300, 120);
         var purchase = b.gameObject.AddComponent<PurchaseButton>();
         purchase.productId = productId;
         purchase.onPurchaseComplete.AddPersistentListener(target, method, argument);
         Build.OnClick(b, purchase, nameof(PurchaseButton.Buy));
+        return b;
     }
 
     private static AutoDestroySelf Mark(string name)
@@ -219,8 +220,7 @@ public static class Scene
         var shop = root.AddComponent<ShopPanel>();
         var vipButton = Build.Btn("vipButton", root.transform, 0, 600, 400, 120, "VIP");
         Build.OnClick(vipButton, shop, nameof(global::ShopPanel.OpenVIPPanel));
-        BuyButton("removeAdsButton", root.transform, 0, 400, "remove_ads", shop, nameof(global::ShopPanel.PurchasedRemoveAds));
-        var removeAds = GameObject.Find("removeAdsButton") ?? root.transform.GetChild(root.transform.childCount - 1).gameObject;
+        var removeAds = BuyButton("removeAdsButton", root.transform, 0, 400, "remove_ads", shop, nameof(global::ShopPanel.PurchasedRemoveAds));
         int[] packs = { 250, 500, 1000, 2500 };
         for (int i = 0; i < packs.Length; i++)
             BuyButton("buy" + packs[i] + "Button", root.transform, i % 2 == 0 ? -220 : 220, 150 - i / 2 * 200, "coins_" + packs[i], shop, nameof(global::ShopPanel.PurchaseCoins), packs[i]);
@@ -228,7 +228,7 @@ public static class Scene
         Build.Set(shop, "facebookBonusIcon", Social(root.transform, "facebookButton", -200, shop, nameof(global::ShopPanel.OpenFacebook)));
         Build.Set(shop, "instagramkBonusIcon", Social(root.transform, "instagramButton", 200, shop, nameof(global::ShopPanel.OpenInstagram)));
         Build.Set(shop, "vipButton", vipButton);
-        Build.Set(shop, "removeAdsButton", removeAds.GetComponent<Button>());
+        Build.Set(shop, "removeAdsButton", removeAds);
         Build.Set(shop, "offerwallButtun", offerwall);
         Build.Set(shop, "offerwallButton", offerwall.gameObject);
         Build.Set(shop, "removeAdsTextField", Build.Text("removeAdsTextField", removeAds.transform, 0, 0, "REMOVE ADS"));
