@@ -1,4 +1,3 @@
-using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,12 +6,6 @@ using Xunit;
 /// <summary>Levels 0, 1, 10, 11 and 100 to 103 played through the example's scene and commands.</summary>
 public class LevelsATests
 {
-    private static bool Shows(Player p, string name)
-    {
-        try { p.Find(name); return true; }
-        catch (ArgumentException) { return false; }
-    }
-
     private static void Type(Player p, params int[] digits)
     {
         foreach (var d in digits) p.Tap("numpadButtons" + d);
@@ -48,7 +41,7 @@ public class LevelsATests
             p.Tap(animal);
             Assert.Equal(p.Find(animal).transform.position, p.Find("wrongIcon").transform.position);
             p.Wait(1.1f);
-            Assert.False(Shows(p, "wrongIcon"));
+            Assert.False(p.Has("wrongIcon"));
         }
         Assert.False(p.Won());
         Assert.Empty(Engine.errors);
@@ -72,14 +65,14 @@ public class LevelsATests
         Type(p, 1, 2, 3, 4, 5, 6, 7);
         Assert.Equal("12345", Input(p));
         p.Tap("okButton");
-        Assert.True(Shows(p, "wrongIcon"));
+        Assert.True(p.Has("wrongIcon"));
         p.Wait(1.1f);
-        Assert.False(Shows(p, "wrongIcon"));
+        Assert.False(p.Has("wrongIcon"));
         p.Tap("clearButton");
         Assert.Equal("", Input(p));
         Type(p, 0, 4, 0);
         p.Tap("okButton");
-        Assert.True(Shows(p, "wrongIcon"));
+        Assert.True(p.Has("wrongIcon"));
         p.Wait(2);
         Assert.False(p.Won());
         Assert.Empty(Engine.errors);
@@ -159,7 +152,7 @@ public class LevelsATests
         p.Move(540, 1260, 0.3f);
         p.Up();
         p.Wait(2);
-        Assert.True(Shows(p, "chocolateEgg/openedEgg"));
+        Assert.True(p.Has("chocolateEgg/openedEgg"));
         Assert.False(p.Get<Image>("chocolateEgg").enabled);
         p.Wait(2.6f);
         Assert.True(p.Won());
@@ -176,9 +169,9 @@ public class LevelsATests
         p.Move(540, 710, 0.2f);
         p.Move(540, 1260, 0.2f);
         p.Wait(1.5f);
-        Assert.False(Shows(p, "openedEgg"));
+        Assert.False(p.Has("openedEgg"));
         p.Wait(0.5f);
-        Assert.True(Shows(p, "openedEgg"));
+        Assert.True(p.Has("openedEgg"));
         Assert.Empty(Engine.errors);
     }
 
@@ -202,9 +195,9 @@ public class LevelsATests
             p.Tap("clearButton");
             Type(p, answer);
             p.Tap("okButton");
-            Assert.True(Shows(p, "wrong"));
+            Assert.True(p.Has("wrong"));
             p.Wait(1.1f);
-            Assert.False(Shows(p, "wrong"));
+            Assert.False(p.Has("wrong"));
         }
         Assert.False(p.Won());
         Assert.Empty(Engine.errors);
@@ -226,7 +219,7 @@ public class LevelsATests
         p.Wait(7);
         p.Tap("b");
         p.Wait(7);
-        Assert.False(Shows(p, "correct"));
+        Assert.False(p.Has("correct"));
         p.Wait(2.2f);
         Assert.True(p.Won());
         Assert.Empty(Engine.errors);
@@ -252,10 +245,10 @@ public class LevelsATests
         Assert.True(p.Get<Image>("glass1Btn/dirt").color.a > 0.98f);
         Rub(p, "glass1Btn", 1);
         Assert.InRange(p.Get<Image>("glass1Btn/dirt").color.a, 0.4f, 0.6f);
-        Assert.False(Shows(p, "glass1Btn/shines"));
+        Assert.False(p.Has("glass1Btn/shines"));
         Rub(p, "glass1Btn", 1.5f);
         Rub(p, "glass2Btn");
-        Assert.True(Shows(p, "glass1Btn/shines") && Shows(p, "glass2Btn/shines"));
+        Assert.True(p.Has("glass1Btn/shines") && p.Has("glass2Btn/shines"));
         p.Wait(2);
         Assert.False(p.Won());
         Assert.Empty(Engine.errors);
