@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Destroys its object lifetime seconds after it starts; actions given to OnDestroyed run as it
-/// goes.
+/// Destroys its object lifetime seconds after it starts; actions given to OnDestroyed run when
+/// the lifetime ends, just before it goes, and not when something else destroys it first.
 /// </summary>
 public class AutoDestroySelf : MonoBehaviour
 {
@@ -13,12 +13,11 @@ public class AutoDestroySelf : MonoBehaviour
 
     void Start()
     {
-        this.WaitAndDo(lifetime, () => Destroy(gameObject));
-    }
-
-    void OnDestroy()
-    {
-        onDestroyed?.Invoke();
+        this.WaitAndDo(lifetime, () =>
+        {
+            onDestroyed?.Invoke();
+            Destroy(gameObject);
+        });
     }
 
     public AutoDestroySelf OnDestroyed(Action action)

@@ -54,6 +54,17 @@ public class FlowTests
     }
 
     [Fact]
+    public void LeavingALevelWhileItsMarkShowsBringsNoWheel()
+    {
+        var p = Game.Level(0);
+        p.Tap("aslan");
+        p.Tap("levelsButton");
+        p.Wait(1.5f);
+        Assert.True(p.Has("LevelsPanel"));
+        Assert.False(p.Won());
+    }
+
+    [Fact]
     public void WheelRewardsAreTimedSalesAndVipThatExpire()
     {
         var p = Game.Level(0);

@@ -20,6 +20,7 @@ public static class Game
         WeeklyManager.isWeeklyLevel = false;
         Billing.ResetForTest();
         Ads.shown.Clear();
+        Attribution.tracked.Clear();
         Application.openedUrls.Clear();
         beforeStart?.Invoke();
         return Player.Start();
