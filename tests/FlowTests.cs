@@ -107,8 +107,16 @@ public class FlowTests
     {
         var p = Game.Launch();
         var english = Strings.cur["settings_english"];
+        var keys = Strings.cur.Keys.ToArray();
         try
         {
+            // Every language the system one maps to has its texts and the sixteen levels.
+            foreach (var lang in Enum.GetValues<Strings.Language>().Except(new[] { Strings.Language.CNS, Strings.Language.HI, Strings.Language.MS }))
+            {
+                Strings.curLang = lang;
+                Assert.Equal(keys, Strings.cur.Keys);
+                Assert.Equal(16, Strings.levels.Count);
+            }
             Strings.curLang = Strings.Language.AR;
             Assert.NotEqual(english, Strings.cur["settings_english"]);
             GameManager.instance.OpenSettingsPanel();
@@ -123,6 +131,14 @@ public class FlowTests
             GameManager.instance.OpenLevel(0);
             Engine.Step();
             Assert.True(p.Has("giftButton"));
+
+            // Numbers and tags keep their order inside a right-to-left prize text.
+            GameManager.instance.WinLevel();
+            Engine.Step();
+            WheelPanel.instance.GiveReward(WheelPanel.Reward.coin30);
+            Assert.Equal("<sprite=0>+30\n", p.Get<TextMeshProUGUI>("bonusTextField").text);
+            WheelPanel.instance.GiveReward(WheelPanel.Reward.sale10);
+            Assert.Contains(" %10 ", p.Get<TextMeshProUGUI>("bonusTextField").text);
         }
         finally
         {

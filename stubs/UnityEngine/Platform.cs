@@ -15,7 +15,7 @@ namespace UnityEngine
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
     public enum SystemLanguage
     {
-        Arabic, Chinese, ChineseTraditional, Czech, English, French, German, Indonesian, Italian, Japanese,
+        Arabic, ChineseSimplified, ChineseTraditional, Czech, English, French, German, Indonesian, Italian, Japanese,
         Korean, Polish, Portuguese, Russian, Spanish, Thai, Turkish, Vietnamese, Unknown
     }
 
@@ -147,6 +147,12 @@ namespace UnityEngine
             get
             {
                 var code = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
+                if (code == "zh")
+                {
+                    var culture = CultureInfo.CurrentCulture.Name;
+                    return culture.Contains("Hant") || culture.EndsWith("TW") || culture.EndsWith("HK")
+                        ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+                }
                 var names = new Dictionary<string, SystemLanguage>
                 {
                     { "ar", SystemLanguage.Arabic }, { "cs", SystemLanguage.Czech }, { "de", SystemLanguage.German },
