@@ -187,9 +187,9 @@ public static class Scene
         string[] names = { "soundOnButton", "soundOffButton", "musicOnButton", "musicOffButton", "notificationOnButton", "notificationOffButton" };
         for (int i = 0; i < names.Length; i++)
             Build.Set(s, names[i], Build.Btn(names[i], root.transform, i % 2 == 0 ? -150 : 150, 500 - i / 2 * 150, 200, 100));
-        Build.Set(s, "facebookBonusIcon", Social(root.transform, "facebookButton", -300, s, nameof(global::SettingsPanel.OpenFacebook)));
-        Build.Set(s, "instagramkBonusIcon", Social(root.transform, "instagramButton", 0, s, nameof(global::SettingsPanel.OpenInstagram)));
-        Build.Set(s, "shareBonusIcon", Social(root.transform, "shareButton", 300, s, nameof(global::SettingsPanel.Share)));
+        Build.Set(s, "facebookBonusIcon", Social(root.transform, "facebookButton", -300, 0, s, nameof(global::SettingsPanel.OpenFacebook)));
+        Build.Set(s, "instagramkBonusIcon", Social(root.transform, "instagramButton", 0, 0, s, nameof(global::SettingsPanel.OpenInstagram)));
+        Build.Set(s, "shareBonusIcon", Social(root.transform, "shareButton", 300, 0, s, nameof(global::SettingsPanel.Share)));
         Build.Set(s, "languageValueTextField", Build.Text("languageValueTextField", root.transform, 0, -150));
         var other = Build.Btn("otherGamesButton", root.transform, 0, -300, 300, 100);
         Build.OnClick(other, s, nameof(global::SettingsPanel.OpenOtherGames));
@@ -204,9 +204,9 @@ public static class Scene
     }
 
     /// <summary>A social button wired to method, with its bonus icon as a child.</summary>
-    private static GameObject Social(Transform parent, string name, float x, UnityEngine.Object target, string method)
+    private static GameObject Social(Transform parent, string name, float x, float y, UnityEngine.Object target, string method)
     {
-        var b = Build.Btn(name, parent, x, 150, 200, 100);
+        var b = Build.Btn(name, parent, x, y, 200, 100);
         Build.OnClick(b, target, method);
         var icon = Build.Img(name.Replace("Button", "BonusIcon"), b.transform, 60, 40, 60, 60);
         icon.raycastTarget = false;
@@ -225,8 +225,8 @@ public static class Scene
         for (int i = 0; i < packs.Length; i++)
             BuyButton("buy" + packs[i] + "Button", root.transform, i % 2 == 0 ? -220 : 220, 150 - i / 2 * 200, "coins_" + packs[i], shop, nameof(global::ShopPanel.PurchaseCoins), packs[i]);
         var offerwall = Build.Btn("offerwallButton", root.transform, 0, -300, 300, 100);
-        Build.Set(shop, "facebookBonusIcon", Social(root.transform, "facebookButton", -200, shop, nameof(global::ShopPanel.OpenFacebook)));
-        Build.Set(shop, "instagramkBonusIcon", Social(root.transform, "instagramButton", 200, shop, nameof(global::ShopPanel.OpenInstagram)));
+        Build.Set(shop, "facebookBonusIcon", Social(root.transform, "facebookButton", -200, -450, shop, nameof(global::ShopPanel.OpenFacebook)));
+        Build.Set(shop, "instagramkBonusIcon", Social(root.transform, "instagramButton", 200, -450, shop, nameof(global::ShopPanel.OpenInstagram)));
         Build.Set(shop, "vipButton", vipButton);
         Build.Set(shop, "removeAdsButton", removeAds);
         Build.Set(shop, "offerwallButtun", offerwall);

@@ -36,6 +36,10 @@ public class LevelsBTests
         Run(p, "wait 1");
         Assert.Equal("initial", anim.state);
         Assert.False(Shown("wrong") || p.Won());
+        // A held pointer that slides off the button lets go of it too.
+        Run(p, "down b; move 540 1500 0.2; shake; up");
+        Assert.Equal("break", anim.state);
+        Run(p, "wait 2.6");
         AssertWon(Run(p, Hold104AndShake));
     }
 

@@ -2,7 +2,8 @@
 // handler interfaces, EventTrigger, and (stand-in only) PointerInput, which dispatches the
 // example's presses and releases the way the UI event system would: to the pressed object's
 // handlers or its nearest ancestor's, only active and enabled ones, and only when the object's
-// Graphic is a raycast target. Click = press and release on the same object.
+// Graphic is a raycast target. Click = press and release on the same object; a held pointer that
+// leaves the pressed object's area exits it once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +75,7 @@ namespace UnityEngine.EventSystems
         private static readonly Queue<(bool down, GameObject target)> pending = new Queue<(bool, GameObject)>();
         private static GameObject pressed;
         private static Vector2 pressPosition;
+        private static bool exited;
 
         /// <summary>Presses at a screen point, on the named target or else on the topmost UI graphic there.</summary>
         public static void Down(Vector2 position, GameObject target = null)
@@ -127,6 +129,7 @@ namespace UnityEngine.EventSystems
                 {
                     pressed = target != null && Hittable(target) ? target : null;
                     pressPosition = Input.mousePosition;
+                    exited = false;
                     if (pressed == null) continue;
                     Execute<IPointerEnterHandler>(pressed, h => h.OnPointerEnter(data));
                     Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
@@ -136,12 +139,19 @@ namespace UnityEngine.EventSystems
                     var target0 = pressed;
                     pressed = null;
                     Execute<IPointerUpHandler>(target0, h => h.OnPointerUp(data));
-                    bool over = (Vector2)Input.mousePosition == pressPosition || ((RectTransform)target0.transform).Contains(Input.mousePosition);
-                    if (over) Execute<IPointerClickHandler>(target0, h => h.OnPointerClick(data));
-                    Execute<IPointerExitHandler>(target0, h => h.OnPointerExit(data));
+                    if (Over(target0)) Execute<IPointerClickHandler>(target0, h => h.OnPointerClick(data));
+                    if (!exited) Execute<IPointerExitHandler>(target0, h => h.OnPointerExit(data));
                 }
             }
+            if (pressed != null && !exited && !Over(pressed))
+            {
+                exited = true;
+                Execute<IPointerExitHandler>(pressed, h => h.OnPointerExit(new PointerEventData { pointerId = 0, position = Input.mousePosition }));
+            }
         }
+
+        private static bool Over(GameObject target) =>
+            (Vector2)Input.mousePosition == pressPosition || ((RectTransform)target.transform).Contains(Input.mousePosition);
 
         /// <summary>Sends to every active, enabled handler on the nearest object (self or ancestor) that has one.</summary>
         private static void Execute<T>(GameObject from, Action<T> send)
