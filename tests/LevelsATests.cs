@@ -28,8 +28,7 @@ public class LevelsATests
         var p = Game.Level(0);
         p.Tap("aslan");
         p.Wait(1.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -54,8 +53,7 @@ public class LevelsATests
         Type(p, 4, 0);
         p.Tap("okButton");
         p.Wait(1.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -86,8 +84,7 @@ public class LevelsATests
         p.Move(40, 960, 0.5f);
         p.Up();
         p.Wait(1.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -106,8 +103,7 @@ public class LevelsATests
         p.Move(40, 960, 0.5f);
         p.Up();
         p.Wait(1.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -120,8 +116,7 @@ public class LevelsATests
         p.Move(840, 1260, 0.3f);
         p.Up();
         p.Wait(1.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -155,8 +150,7 @@ public class LevelsATests
         Assert.True(p.Has("chocolateEgg/openedEgg"));
         Assert.False(p.Get<Image>("chocolateEgg").enabled);
         p.Wait(2.6f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -182,8 +176,7 @@ public class LevelsATests
         Type(p, 6);
         p.Tap("okButton");
         p.Wait(1.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -208,8 +201,7 @@ public class LevelsATests
     {
         var p = Game.Level(102);
         p.Wait(9.1f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -221,8 +213,7 @@ public class LevelsATests
         p.Wait(7);
         Assert.False(p.Has("correct"));
         p.Wait(2.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]
@@ -231,8 +222,7 @@ public class LevelsATests
         var p = Game.Level(103);
         foreach (var glass in new[] { "glass2Btn", "glass3Btn", "glass1Btn" }) Rub(p, glass);
         p.Wait(1.2f);
-        Assert.True(p.Won());
-        Assert.Empty(Engine.errors);
+        p.AssertWon();
     }
 
     [Fact]

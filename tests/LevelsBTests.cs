@@ -14,16 +14,10 @@ public class LevelsBTests
 
     static bool Shown(string mark) => GameObject.Find(mark + "(Clone)") != null;
 
-    static void AssertWon(Player p)
-    {
-        Assert.True(p.Won());
-        Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors));
-    }
-
     const string Hold104AndShake = "down b; shake; up; wait 2.6";
 
     [Fact]
-    public void Level104_ShakeWhileHoldingWins() => AssertWon(Play(104, Hold104AndShake));
+    public void Level104_ShakeWhileHoldingWins() => Game.AssertWon(Play(104, Hold104AndShake));
 
     [Fact]
     public void Level104_ShakeWithoutHoldingBreaksShowsWrongAndResets()
@@ -40,12 +34,12 @@ public class LevelsBTests
         Run(p, "down b; move 540 1500 0.2; shake; up");
         Assert.Equal("break", anim.state);
         Run(p, "wait 2.6");
-        AssertWon(Run(p, Hold104AndShake));
+        Game.AssertWon(Run(p, Hold104AndShake));
     }
 
     // The hat's centre is at (290, 510): a half turn around it, then the hair in, then to the girl.
     [Fact]
-    public void Level106_TurnHatDropHairBringHatToGirlWins() => AssertWon(Play(106,
+    public void Level106_TurnHatDropHairBringHatToGirlWins() => Game.AssertWon(Play(106,
         "down 370 510; move 290 590 0.25; move 210 510 0.25; up;" +
         "down hair; move 290 510 0.5; up; down hatWithHair; move 540 1160 0.5; up; wait 2.1"));
 
@@ -70,7 +64,7 @@ public class LevelsBTests
     [InlineData(new[] { 0, 3, 4, 1, 2 })]
     [InlineData(new[] { 0, 3, 2, 1, 4 })]
     [InlineData(new[] { 0, 1, 4, 3, 2 })]
-    public void Level107_EachRightOrderWins(int[] order) => AssertWon(Play(107, Place107(order)));
+    public void Level107_EachRightOrderWins(int[] order) => Game.AssertWon(Play(107, Place107(order)));
 
     [Fact]
     public void Level107_WrongOrderDoesNotWin()
@@ -85,13 +79,13 @@ public class LevelsBTests
     {
         var p = Play(108, "shake; wait 4.1");
         Assert.False(p.Won());
-        AssertWon(Run(p, "tilt portraitupsidedown; shake; wait 4.1"));
+        Game.AssertWon(Run(p, "tilt portraitupsidedown; shake; wait 4.1"));
     }
 
     const string Trap109 = "down trap; move 540 935; up; tap box; wait 3";
 
     [Fact]
-    public void Level109_TrapOnTheRabbitsWayWins() => AssertWon(Play(109, Trap109));
+    public void Level109_TrapOnTheRabbitsWayWins() => Game.AssertWon(Play(109, Trap109));
 
     [Fact]
     public void Level109_RabbitReachingTheBoxShowsWrongAndResets()
@@ -101,12 +95,12 @@ public class LevelsBTests
         Run(p, "wait 1");
         Assert.Equal(new Vector3(840, 1360), p.Find("rabbit").transform.position);
         Assert.True(p.Find("rabbitShadow").activeSelf);
-        AssertWon(Run(p, Trap109));
+        Game.AssertWon(Run(p, Trap109));
     }
 
     [Fact]
     public void Level110_RubTwoSecondsWins() =>
-        AssertWon(Play(110, "down glass1Btn; move 840 960 1; move 240 960 1.2; up; wait 1.1"));
+        Game.AssertWon(Play(110, "down glass1Btn; move 840 960 1; move 240 960 1.2; up; wait 1.1"));
 
     [Fact]
     public void Level110_LettingGoRestartsTheRub()
@@ -120,7 +114,7 @@ public class LevelsBTests
     const string Cross = "tap boat; wait 1.1;";
 
     [Fact]
-    public void Level112_FerryAllAcrossWins() => AssertWon(Play(112,
+    public void Level112_FerryAllAcrossWins() => Game.AssertWon(Play(112,
         "tap sheep1;" + Cross + "tap sheep2;" + Cross + "tap wolf1;" + Cross + "tap sheep0;" + Cross +
         "tap marul1;" + Cross + "tap marul2;" + Cross + "tap sheep1;" + Cross + "tap sheep2; wait 1.1"));
 
@@ -147,7 +141,7 @@ public class LevelsBTests
     {
         Assert.True(Shown("correct"));
         Assert.False(Shown("wrong"));
-        AssertWon(Run(p, "wait 1"));
+        Game.AssertWon(Run(p, "wait 1"));
     }
 
     [Fact]

@@ -39,6 +39,13 @@ public static class Game
     /// <summary>The level was won: its correct mark went and the prize wheel shows.</summary>
     public static bool Won(this Player player) => player.Has("WheelPanel");
 
+    /// <summary>The level was won, and nothing in the game threw on the way.</summary>
+    public static void AssertWon(this Player player)
+    {
+        Assert.True(player.Won());
+        Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors));
+    }
+
     /// <summary>What the content area shows: a level, a panel or the wheel.</summary>
     public static string Content => GameObject.Find("content").transform.GetChild(0).name;
 
