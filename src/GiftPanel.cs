@@ -79,7 +79,7 @@ public class GiftPanel : MonoBehaviour
         rt.anchorMax = Vector2.one;
 
         rt.offsetMin = Vector2.zero;
-        rt.offsetMax = Vector2.one;
+        rt.offsetMax = Vector2.zero;
 
         // The label is set once here, so a VIP change after Start is not reflected until the panel
         // is rebuilt.

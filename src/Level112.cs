@@ -329,6 +329,9 @@ public class Level112 : MonoBehaviour
         // sheep sits beside either the wolf or the lettuce without the other.
         if (sheep[0].activeSelf && wolf[0].activeSelf && marul[0].activeSelf)
         {
+            // Nothing boards, leaves or crosses after the win, so it is not checked again.
+            isFloating = true;
+            boat.enabled = false;
             Instantiate(GameManager.instance.correctPrefab, transform).WinOnDestroyed();
         }
         else if (sheep[0].activeSelf && wolf[0].activeSelf && !marul[0].activeSelf)

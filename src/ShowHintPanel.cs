@@ -75,7 +75,7 @@ public class ShowHintPanel : MonoBehaviour
         rt.anchorMin = Vector2.zero;
         rt.anchorMax = Vector2.one;
         rt.offsetMin = Vector2.zero;
-        rt.offsetMax = Vector2.one;
+        rt.offsetMax = Vector2.zero;
     }
 
     public void Open()

@@ -64,10 +64,9 @@ public class SkipLevelPanel : MonoBehaviour
         rt.anchorMin = Vector2.zero;
         rt.anchorMax = Vector2.one;
         rt.offsetMin = Vector2.zero;
-        rt.offsetMax = Vector2.one;
+        rt.offsetMax = Vector2.zero;
 
-        // The label is set once in Start, so a VIP change after that is not reflected in the
-        // displayed price.
+        // The label is set again on each Open, so a VIP change shows in the displayed price.
         costTextField.text = "X" + cost;
     }
 
@@ -90,6 +89,7 @@ public class SkipLevelPanel : MonoBehaviour
         }
 
         isOpened = true;
+        costTextField.text = "X" + cost;
 
         popTween?.Kill();
 

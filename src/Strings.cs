@@ -198,6 +198,8 @@ public static class Strings {
     /// </summary>
     private static void FixArabText(TextMeshProUGUI textField, string text)
     {
+        // An earlier call leaves wrapping off; it is turned back on so the raw text wraps first.
+        textField.enableWordWrapping = true;
         textField.text = text;
         // Forces layout now so textInfo.lineInfo reflects the new text before it is read.
         textField.ForceMeshUpdate();
@@ -215,8 +217,7 @@ public static class Strings {
             lines.Add(fixedLine);
         }
 
-        // Wrapping is turned off so the fixed lines are not wrapped again; the field stays
-        // unwrapped for later texts too.
+        // Wrapping is turned off so the fixed lines are not wrapped again.
         textField.enableWordWrapping = false;
 
         textField.text = string.Empty;

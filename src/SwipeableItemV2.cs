@@ -37,8 +37,10 @@ public class SwipeableItemV2 : EventTrigger
     // Finger position
     private Vector2 fingerPos {
         get {
-            // Uses pointerId as a touch index, which needs at least that many active touches.
-            return Input.GetTouch(pointerId).position;
+            // The touch whose finger id is the pointer id; a mouse press (negative id) has none.
+            for (int i = 0; i < Input.touchCount; i++)
+                if (Input.GetTouch(i).fingerId == pointerId) return Input.GetTouch(i).position;
+            return Input.mousePosition;
         }
     }
 

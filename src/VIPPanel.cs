@@ -77,9 +77,8 @@ public class VIPPanel : MonoBehaviour
         rect.anchorMin = Vector2.zero;
         rect.anchorMax = Vector2.one;
         rect.offsetMin = Vector2.zero;
-        // Stretches the panel over its parent; offsetMax of one leaves a one-unit overhang on the
-        // top right.
-        rect.offsetMax = Vector2.one;
+        // Stretches the panel over its parent exactly.
+        rect.offsetMax = Vector2.zero;
 
         privacyPolicyButton.onClick.AddListener(() => {
             Application.OpenURL("https://studio.example/privacy.html");

@@ -54,7 +54,7 @@ public class WatchAdPanel : MonoBehaviour
         rect.anchorMin = Vector2.zero;
         rect.anchorMax = Vector2.one;
         rect.offsetMin = Vector2.zero;
-        rect.offsetMax = Vector2.one;
+        rect.offsetMax = Vector2.zero;
     }
 
     void LateUpdate() {

@@ -134,9 +134,9 @@ public class WheelPanel : MonoBehaviour
         wheel.DOKill();
         wheel.localRotation = Quaternion.identity;
         // Each of the 8 segments spans 45 degrees. With turns 5 and val 3 this gives 1845 degrees,
-        // applied clockwise by the negative sign.
+        // applied clockwise by the negative sign and turned in full, not by the shortest path.
         var rot = 360f * turns + 45 * val;
-        wheel.DOLocalRotate(Vector3.forward * -rot, dur).SetEase(ease, overShoot).SetId(wheel).OnComplete(() => {
+        wheel.DOLocalRotate(Vector3.forward * -rot, dur, RotateMode.FastBeyond360).SetEase(ease, overShoot).SetId(wheel).OnComplete(() => {
             GiveReward((Reward)val);
         });
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -101,6 +102,10 @@ public class ComponentTests
         p.Move(540, 1200, 0.2f);
         p.Up();
         Assert.Equal((1, 1), (left, any));
+        // A mouse press has a negative pointer id and no touch: the mouse position is read.
+        item.OnPointerDown(new PointerEventData { pointerId = -1 });
+        p.Move(300, 1200, 0.2f);
+        Assert.Equal((2, 2), (left, any));
     }
 
     [Fact]

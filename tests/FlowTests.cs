@@ -44,7 +44,17 @@ public class FlowTests
 
         p.Tap("spinButton");
         Assert.Contains("rewarded wheel", Ads.shown);
-        p.Wait(4.5f);
+        // The wheel turns clockwise through its five full turns, not the short way to its end angle.
+        var wheel = p.Find("wheel").transform;
+        float turned = 0;
+        for (int i = 0; i < 180; i++)
+        {
+            var before = wheel.localRotation.eulerAngles.z;
+            Engine.Step();
+            turned += (before - wheel.localRotation.eulerAngles.z).ClampAngle_180();
+        }
+        Assert.True(turned >= 1799, "turned " + turned);
+        p.Wait(1.5f);
         Assert.True(GameManager.instance.coins > 0 || GameManager.IsTempVIP() || GameManager.IsTemp10Sale()
             || GameManager.IsTemp20Sale() || GameManager.IsTemp50Sale());
         p.Wait(3);

@@ -11,6 +11,9 @@ namespace DG.Tweening
 {
     public enum Ease { Unset, Linear, OutQuad, InQuint, OutBack, InBack, InOutQuad }
 
+    /// <summary>Fast turns the shortest way to the end angles; FastBeyond360 turns the whole way.</summary>
+    public enum RotateMode { Fast, FastBeyond360 }
+
     public delegate void TweenCallback();
 
     public class Tween
@@ -103,8 +106,12 @@ namespace DG.Tweening
         public static Tween DOMove(this Transform t, Vector3 endValue, float duration) =>
             To(t, duration, () => t.position, p => t.position = p, (a, k) => Lerp(a, endValue, k));
 
-        public static Tween DOLocalRotate(this Transform t, Vector3 endValue, float duration) =>
-            To(t, duration, () => t.localRotation.eulerAngles, e => t.localRotation = Quaternion.Euler(e), (a, k) => Lerp(a, endValue, k));
+        public static Tween DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+            To(t, duration, () => t.localRotation.eulerAngles, e => t.localRotation = Quaternion.Euler(e),
+                (a, k) => Lerp(a, mode == RotateMode.Fast ? new Vector3(Nearest(a.x, endValue.x), Nearest(a.y, endValue.y), Nearest(a.z, endValue.z)) : endValue, k));
+
+        /// <summary>The angle equal to `to` (mod 360) that is nearest to `from`.</summary>
+        private static float Nearest(float from, float to) => from + Mathf.Repeat(to - from + 180, 360) - 180;
 
         public static Tween DOScale(this Transform t, float endValue, float duration) =>
             To(t, duration, () => t.localScale, s => t.localScale = s, (a, k) => Lerp(a, Vector3.one * endValue, k));

@@ -21,6 +21,7 @@ namespace UnityEngine
 
     public struct Touch
     {
+        public int fingerId;
         public Vector2 position;
     }
 
@@ -35,9 +36,10 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        /// <summary>The pointer doubles as the first touch while it is held.</summary>
+        /// <summary>The pointer doubles as the first touch (finger 0) while it is held.</summary>
         public static int touchCount => held ? 1 : 0;
-        public static Touch GetTouch(int index) => new Touch { position = mousePosition };
+        public static Touch GetTouch(int index) =>
+            index >= 0 && index < touchCount ? new Touch { position = mousePosition } : throw new ArgumentOutOfRangeException(nameof(index));
 
         /// <summary>Stand-in only: press or release the pointer for the next frame.</summary>
         public static void SetMouseButton(bool pressed)
