@@ -81,8 +81,7 @@ public class GiftPanel : MonoBehaviour
         rt.offsetMin = Vector2.zero;
         rt.offsetMax = Vector2.zero;
 
-        // The label is set once here, so a VIP change after Start is not reflected until the panel
-        // is rebuilt.
+        // The label is set again on each Open, so a VIP change shows in the displayed amount.
         costTextField.text = "X " + cost.ToString();
     }
     private void LateUpdate()
@@ -95,6 +94,7 @@ public class GiftPanel : MonoBehaviour
     public void Open()
     {
         isOpened = true;
+        costTextField.text = "X " + cost.ToString();
         giftUp.SetActive(true);
         giftDown.SetActive(true);
 
