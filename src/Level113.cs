@@ -53,8 +53,8 @@ public class Level113 : MonoBehaviour
             }
             else if(count == 2)
             {
-                // On the third tap the plate is frozen and the button disabled, so the third apple
-                // falls into the hand and the level fails, then resets.
+                // On the third tap the plate is frozen and the button disabled, so the third apple,
+                // unless the plate catches it, falls into the hand and the level fails, then resets.
                 plate.GetComponent<DraggableItem>().enabled = false;
                 btn.enabled = false;
                 apple3.DOMove(hand3.position, 1).OnComplete(() =>
