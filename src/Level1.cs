@@ -22,9 +22,7 @@ public class Level1 : MonoBehaviour
             if (inputField.text == "40")
             {
                 okButton.interactable = false;
-                var correctIcon = Instantiate(GameManager.instance.correctPrefab, transform, false);
-                var autoDestroy = correctIcon.WinOnDestroyed();
-                autoDestroy.transform.position = inputField.transform.position;
+                Instantiate(GameManager.instance.correctPrefab, transform, false).WinOnDestroyed().transform.position = inputField.transform.position;
                 return;
             }
             GameObject wrongIcon = Instantiate(wrongIconPrefab, transform, false);

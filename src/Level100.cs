@@ -43,8 +43,7 @@ public class Level100 : MonoBehaviour
                 chocolateEgg.transform.GetChild(0).gameObject.SetActive(true);
                 this.WaitAndDo(1.5f, () =>
                 {
-                    var correctIcon = Instantiate(GameManager.instance.correctPrefab, chocolateEgg.transform.position, Quaternion.identity, transform);
-                    correctIcon.WinOnDestroyed();
+                    Instantiate(GameManager.instance.correctPrefab, chocolateEgg.transform.position, Quaternion.identity, transform).WinOnDestroyed();
                 });
             }
         }

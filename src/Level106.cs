@@ -57,7 +57,7 @@ public class Level106 : MonoBehaviour
             hair.GetComponent<Image>().color = Color.white;
             girl.sprite = girlBald;
         });
-        StartCoroutine(ses());
+        StartCoroutine(RepeatSound());
     }
     private void Update()
     {
@@ -66,7 +66,7 @@ public class Level106 : MonoBehaviour
         {
             var currentVec = mousePos - (Vector2)hat.transform.position;
             // The hat turns by the angle the pointer swept around it since the last frame.
-            float angle = Vector2.SignedAngle(dragStartVec, mousePos - (Vector2)hat.transform.position);
+            float angle = Vector2.SignedAngle(dragStartVec, currentVec);
             hat.transform.localRotation = Quaternion.Euler(0, 0, hat.transform.localRotation.eulerAngles.z + angle);
             // Stored so the next frame measures only the new sweep.
             dragStartVec = currentVec;
@@ -93,7 +93,7 @@ public class Level106 : MonoBehaviour
     /// <summary>
     /// Replays the level's AudioSource every 5 seconds for as long as this object is active.
     /// </summary>
-    IEnumerator ses()
+    IEnumerator RepeatSound()
     {
         while (true)
         {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using TMPro;
 using UnityEngine;
-using System.Threading;
 using UnityEngine.Events;
 
 /// <summary>
@@ -43,18 +42,14 @@ public static class Strings {
                 if (PlayerPrefs.HasKey("lang"))
                 {
                     _curLang = (Language)PlayerPrefs.GetInt("lang");
-                    var lang = (Language)_curLang;
                     // A saved CNS choice is always loaded as CNT, so simplified Chinese never
                     // survives a restart.
-                    if (lang == Language.CNS) {
+                    if (_curLang == Language.CNS) {
                         _curLang = Language.CNT;
                     }
                 }
                 else
                 {
-                    // This value is never read; detection below uses only
-                    // Application.systemLanguage.
-                    var cultureSubStr = Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
                     switch (Application.systemLanguage)
                     {
                         case SystemLanguage.English:

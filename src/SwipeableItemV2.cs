@@ -80,7 +80,7 @@ public class SwipeableItemV2 : EventTrigger
 
     void Update() {
         if (isPressing) {
-            var delta = (Vector2)mousePosCanvas - startPos;
+            var delta = mousePosCanvas - startPos;
             // Angle measured from the right, counterclockwise positive in -180..180, unlike the
             // up-based hint in SwipeOption.
             var angle = Vector2.SignedAngle(Vector2.right,delta);

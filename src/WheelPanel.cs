@@ -117,8 +117,7 @@ public class WheelPanel : MonoBehaviour
 
     public void Spin()
     {
-        var val = GetRandom(weights);
-        Spin(val);
+        Spin(GetRandom(weights));
     }
 
     public void Spin(int val)
