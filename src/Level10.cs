@@ -27,11 +27,11 @@ public class Level10 : MonoBehaviour
         else if (ok.anchoredPosition.x > 310)
         {
             AudioManager.instance.Play(slideSound);
-            RectTransform newB = Instantiate(ok, startPos, Quaternion.identity, transform);
+            RectTransform newOk = Instantiate(ok, startPos, Quaternion.identity, transform);
             Destroy(ok.gameObject);
             // Ends any drag state the clone inherited from the dragged original.
-            newB.GetComponent<DraggableItem>().OnPointerUp(null);
-            ok = newB;
+            newOk.GetComponent<DraggableItem>().OnPointerUp(null);
+            ok = newOk;
         }
     }
 }

@@ -14,7 +14,7 @@ public class Level109 : MonoBehaviour
 
     Vector2 rabbitStartPos = Vector2.zero;
 
-    Tween t;
+    Tween runTween;
 
     private void Start()
     {
@@ -31,7 +31,7 @@ public class Level109 : MonoBehaviour
             trap.GetComponent<DraggableItem>().enabled = false;
             // Kept so that trapping the rabbit can cancel the run before it reaches the box and
             // triggers the failure.
-            t = rabbit.transform.DOMove(box.transform.position, 3).OnComplete(() =>
+            runTween = rabbit.transform.DOMove(box.transform.position, 3).OnComplete(() =>
             {
                 // Reaching the box means failure; once the wrong mark is destroyed the level
                 // restores rabbit, box, collider, shadow and trap dragging.
@@ -50,7 +50,7 @@ public class Level109 : MonoBehaviour
         rabbit.OnTriggerEnter2d.AddListener(coll =>
         {
             // Null until the box has been pressed at least once.
-            t?.Kill();
+            runTween?.Kill();
             rabbit.GetComponent<AudioSource>().Stop();
             rabbit.gameObject.SetActive(false);
             trap.sprite = trapClosed;

@@ -59,11 +59,11 @@ public class Level110 : MonoBehaviour
                     {
                         glass1Done = true;
                         bebe.sprite = bebeSmile;
-                        var s = GetComponent<AudioSource>();
-                        s.Stop();
-                        s.loop = false;
-                        s.clip = smileSound;
-                        s.Play();
+                        var audioSource = GetComponent<AudioSource>();
+                        audioSource.Stop();
+                        audioSource.loop = false;
+                        audioSource.clip = smileSound;
+                        audioSource.Play();
                         gozyasi.SetActive(false);
                         gaz.SetActive(true);
 

@@ -303,7 +303,7 @@ public class Level112 : MonoBehaviour
     /// <summary>
     /// Returns everything to the right bank with an empty boat.
     /// </summary>
-    private void Res()
+    private void ResetLevel()
     {
         isOnLeft = false;
 
@@ -338,28 +338,28 @@ public class Level112 : MonoBehaviour
         {
             Instantiate(GameManager.instance.wrongPrefab, sheep[0].transform.position, Quaternion.identity, transform).OnDestroyed(() =>
             {
-                Res();
+                ResetLevel();
             });
         }
         else if (sheep[0].activeSelf && !wolf[0].activeSelf && marul[0].activeSelf)
         {
             Instantiate(GameManager.instance.wrongPrefab, marul[0].transform.position, Quaternion.identity, transform).OnDestroyed(() =>
             {
-                Res();
+                ResetLevel();
             });
         }
         else if (sheep[1].activeSelf && wolf[1].activeSelf && !marul[1].activeSelf)
         {
             Instantiate(GameManager.instance.wrongPrefab, sheep[1].transform.position, Quaternion.identity, transform).OnDestroyed(() =>
             {
-                Res();
+                ResetLevel();
             });
         }
         else if (sheep[1].activeSelf && !wolf[1].activeSelf && marul[1].activeSelf)
         {
             Instantiate(GameManager.instance.wrongPrefab, marul[1].transform.position, Quaternion.identity, transform).OnDestroyed(() =>
             {
-                Res();
+                ResetLevel();
             });
         }
         else

@@ -63,7 +63,7 @@ public class Level113 : MonoBehaviour
                     {
                         Instantiate(GameManager.instance.wrongPrefab, transform).OnDestroyed(() =>
                         {
-                            Res();
+                            ResetLevel();
                         });
                     });
                 });
@@ -91,7 +91,7 @@ public class Level113 : MonoBehaviour
         btn.transform.position = plate.transform.position;
     }
 
-    private void Res()
+    private void ResetLevel()
     {
         count = 0;
         btn.enabled = true;

@@ -39,15 +39,15 @@ public class  TriggerEventSystem : MonoBehaviour {
 
     static DraggableItem RaycastWithTransparency() {
         // A zero-direction ray hits every collider at the point; they are checked nearest first.
-        foreach (var h in Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, float.MaxValue).ToList().OrderBy(h => h.distance))
+        foreach (var hit in Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, float.MaxValue).ToList().OrderBy(h => h.distance))
         {
-            var o = h.transform.GetComponent<DraggableItem>();
-            if (o != null) {
-                var t = h.transform.GetComponent<Image>();
+            var item = hit.transform.GetComponent<DraggableItem>();
+            if (item != null) {
+                var image = hit.transform.GetComponent<Image>();
                 // Only items whose Image is not a raycast target count, so items already handled
                 // by UI raycasting are not pressed twice.
-                if (t != null && t.raycastTarget == false) {
-                    return o;
+                if (image != null && image.raycastTarget == false) {
+                    return item;
                 }
             }
         }

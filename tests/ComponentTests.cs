@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J29 press and trigger relays, J30 swipe and shake, on objects placed as a level prefab would.</summary>
+/// <summary>Press and trigger relays, swipe and shake, on objects placed as a level prefab would.</summary>
 public class ComponentTests
 {
     private static Transform Canvas => GameObject.Find("Canvas").transform;

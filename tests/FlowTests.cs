@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 start, J18 win and wheel, J27 level list, J28 language.</summary>
+/// <summary>Start, win and wheel, level list, language.</summary>
 public class FlowTests
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J19 gift, J20 settings, J21 shop, J22 VIP, J23 hint, J24 skip, J25 watch ad, J26 top bar.</summary>
+/// <summary>Gift, settings, shop, VIP, hint, skip, watch ad, top bar.</summary>
 public class PanelTests
 {
     /// <summary>Level 0 with this week's weekly played, so the top bar offers the daily gift.</summary>
